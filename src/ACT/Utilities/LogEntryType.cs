@@ -1,0 +1,12 @@
+namespace ACT.Utilities
+{
+    /// <summary>
+    /// Severity levels for log entries, lowest first.
+    /// </summary>
+    enum LogEntryType
+    {
+        Information,
+        Warning,
+        Error,
+    }
+}
