@@ -13,18 +13,18 @@ namespace VelveVik
     [System.Runtime.InteropServices.ComDefaultInterface(typeof(ICalcResult))]
     public class CalcResult : ICalcResult
     {
-        public int Code { get; internal set; }
+        public int Code { get; set; }
 
-        public string Message { get; internal set; }
+        public string Message { get; set; }
 
         /// <summary>
         /// 運賃
         /// </summary>
-        public List<double> Fares { get; } = new List<double>();
+        public ResultList Fares { get; set; } = new ResultList();
 
         /// <summary>
         /// 距離
         /// </summary>
-        public List<double> Distances { get; } = new List<double>();
+        public ResultList Distances { get; set; } = new ResultList();
     }
 }
