@@ -24,7 +24,7 @@ namespace VelveVik
         {
             client_ = CreateHttpClient(proxy);
             proxy_ = proxy;
-            SetCredentials(url, userId, password);
+            SetConnection(url, userId, password);
         }
 
         /// <summary>
@@ -38,10 +38,10 @@ namespace VelveVik
                 client_ = CreateHttpClient(proxy);
                 proxy_ = proxy;
             }
-            SetCredentials(url, userId, password);
+            SetConnection(url, userId, password);
         }
 
-        private void SetCredentials(string url, string userId, string password)
+        private void SetConnection(string url, string userId, string password)
         {
             url_ = url;
             var credentials = Convert.ToBase64String(Encoding.UTF8.GetBytes($"{userId}:{password}"));
