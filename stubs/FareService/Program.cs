@@ -48,11 +48,13 @@ bool Issued(HttpRequest request)
     }
 }
 
+async Task<string> ReadText(HttpRequest request) => await new StreamReader(request.Body, Encoding.UTF8).ReadToEndAsync();
+
 // Reads the body as UTF-8 lines of comma-separated fields, each line with the given count; null
 // when a line does not have it, or the body holds no line.
 async Task<List<string[]>> ReadRows(HttpRequest request, int fieldCount)
 {
-    var text = await new StreamReader(request.Body, Encoding.UTF8).ReadToEndAsync();
+    var text = await ReadText(request);
     var rows = text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).Select(l => l.Split(',').Select(f => f.Trim()).ToArray()).ToList();
     return rows.Count > 0 && rows.All(r => r.Length == fieldCount) ? rows : null;
 }
@@ -141,7 +143,7 @@ app.MapPost("/distance", async (HttpRequest request) =>
 app.MapPost("/profile", async (HttpRequest request) =>
 {
     if (!Issued(request)) return Results.StatusCode(401);
-    var text = await new StreamReader(request.Body, Encoding.UTF8).ReadToEndAsync();
+    var text = await ReadText(request);
     var id = text.Split('\n')[0].Trim();
     if (id.Length == 0) return Results.BadRequest();
     lock (gate)
