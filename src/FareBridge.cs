@@ -361,8 +361,12 @@ namespace VelveVik
                 using (var file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     bytes = new byte[file.Length];
-                    // A single Read call is relied on to fill the buffer completely.
-                    file.Read(bytes, 0, bytes.Length);
+                    // Read may return fewer bytes than asked, so read until the buffer is full.
+                    for (int offset = 0, read; offset < bytes.Length; offset += read)
+                    {
+                        read = file.Read(bytes, offset, bytes.Length - offset);
+                        if (read == 0) throw new System.IO.EndOfStreamException();
+                    }
                 }
                 var param = new Commands.AddFareParam { Token = token, File = bytes };
 
@@ -424,7 +428,12 @@ namespace VelveVik
                 using (var file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     bytes = new byte[file.Length];
-                    file.Read(bytes, 0, bytes.Length);
+                    // Read may return fewer bytes than asked, so read until the buffer is full.
+                    for (int offset = 0, read; offset < bytes.Length; offset += read)
+                    {
+                        read = file.Read(bytes, offset, bytes.Length - offset);
+                        if (read == 0) throw new System.IO.EndOfStreamException();
+                    }
                 }
                 var param = new Commands.Distance.AddDistanceParam { Token = token, File = bytes };
 
@@ -486,7 +495,12 @@ namespace VelveVik
                 using (var file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     bytes = new byte[file.Length];
-                    file.Read(bytes, 0, bytes.Length);
+                    // Read may return fewer bytes than asked, so read until the buffer is full.
+                    for (int offset = 0, read; offset < bytes.Length; offset += read)
+                    {
+                        read = file.Read(bytes, offset, bytes.Length - offset);
+                        if (read == 0) throw new System.IO.EndOfStreamException();
+                    }
                 }
                 var param = new Commands.Profile.AddProfileParam { Token = token, File = bytes };
 
