@@ -863,10 +863,6 @@ namespace VelveVik
 
         private void CreateClient(string userId, string password)
         {
-            // Every caller passes UserId and Password, so this fallback only matters if those
-            // properties are null, and then it falls back to the same null values.
-            string userId_ = userId ?? UserId;
-            string password_ = password ?? Password;
             var proxy = new Proxy
             {
                 Type = (VelveVik.ProxyType)ProxyType,
@@ -878,11 +874,11 @@ namespace VelveVik
 
             if (_client == null)
             {
-                _client = new ServiceClient(Url, userId_, password_, proxy);
+                _client = new ServiceClient(Url, userId, password, proxy);
             }
             else
             {
-                _client.Update(Url, userId_, password_, proxy);
+                _client.Update(Url, userId, password, proxy);
             }
         }
 
