@@ -66,7 +66,7 @@ namespace VelveVik
         /// <summary>
         /// プロキシタイプ
         /// </summary>
-        public int ProxyType { get; set; } = 1;
+        public int ProxyType { get; set; } = (int)VelveVik.ProxyType.UseSystem;
 
         /// <summary>
         /// リトライ回数（defaultは3）
