@@ -355,19 +355,9 @@ namespace VelveVik
             try
             {
                 // 添付するファイルをバイト配列として取得する
-                byte[] bytes = null;
                 // The whole file is read before any network call, so a missing or locked file ends
                 // up in the general catch block and no request is sent.
-                using (var file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
-                {
-                    bytes = new byte[file.Length];
-                    // Read may return fewer bytes than asked, so read until the buffer is full.
-                    for (int offset = 0, read; offset < bytes.Length; offset += read)
-                    {
-                        read = file.Read(bytes, offset, bytes.Length - offset);
-                        if (read == 0) throw new System.IO.EndOfStreamException();
-                    }
-                }
+                byte[] bytes = System.IO.File.ReadAllBytes(path);
                 var param = new Commands.AddFareParam { Token = token, File = bytes };
 
                 // ユーザーID、パスワードを指定
@@ -424,17 +414,7 @@ namespace VelveVik
             try
             {
                 // 添付するファイルをバイト配列として取得する
-                byte[] bytes = null;
-                using (var file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
-                {
-                    bytes = new byte[file.Length];
-                    // Read may return fewer bytes than asked, so read until the buffer is full.
-                    for (int offset = 0, read; offset < bytes.Length; offset += read)
-                    {
-                        read = file.Read(bytes, offset, bytes.Length - offset);
-                        if (read == 0) throw new System.IO.EndOfStreamException();
-                    }
-                }
+                byte[] bytes = System.IO.File.ReadAllBytes(path);
                 var param = new Commands.Distance.AddDistanceParam { Token = token, File = bytes };
 
                 // ユーザーID、パスワードを指定
@@ -491,17 +471,7 @@ namespace VelveVik
             try
             {
                 // 添付するファイルをバイト配列として取得する
-                byte[] bytes = null;
-                using (var file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
-                {
-                    bytes = new byte[file.Length];
-                    // Read may return fewer bytes than asked, so read until the buffer is full.
-                    for (int offset = 0, read; offset < bytes.Length; offset += read)
-                    {
-                        read = file.Read(bytes, offset, bytes.Length - offset);
-                        if (read == 0) throw new System.IO.EndOfStreamException();
-                    }
-                }
+                byte[] bytes = System.IO.File.ReadAllBytes(path);
                 var param = new Commands.Profile.AddProfileParam { Token = token, File = bytes };
 
                 // ユーザーID、パスワードを指定
